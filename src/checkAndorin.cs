@@ -1,0 +1,16 @@
+/*
+ * Destroys its own game object as soon as it starts.
+ */
+using UnityEngine;
+
+
+public class checkAndorin : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+        Destroy(gameObject);
+    }
+    
+}
