@@ -1,10 +1,10 @@
 /*
  * Manages the player's stay in the game scene: spawning the player's character, leaving the room
- * and returning to the "rm_name" scene. Start records the static instance and, in offline mode,
- * calls OnJoinedRoom directly to spawn the character. btnExit destroys the local player's
- * networked objects, may hand over the master role and may show an interstitial. One second later
- * it calls GotoLobby, whose LeaveRoom triggers OnLeftRoom and the scene load. A disconnect also
- * leads back to "rm_name".
+ * and returning to the "rm_name" scene. Start records the static instance and, when the client is
+ * already in a room (offline rooms included), calls OnJoinedRoom directly to spawn the character.
+ * btnExit destroys the local player's networked objects, may hand over the master role and may
+ * show an interstitial. One second later it calls GotoLobby, whose LeaveRoom triggers OnLeftRoom
+ * and the scene load. A disconnect also leads back to "rm_name".
  */
 using System;
 using Photon.Pun;
@@ -36,7 +36,7 @@ public class Connect_Game : MonoBehaviourPunCallbacks
     private void Start()
     {
         instance = this;
-        if (PhotonNetwork.OfflineMode)
+        if (PhotonNetwork.InRoom)
         {
 
             OnJoinedRoom();

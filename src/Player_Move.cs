@@ -2,7 +2,6 @@ using Photon.Pun;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using ExitGames.Client.Photon;
 using System;
 using UnityEngine.Rendering;
 

@@ -4,10 +4,7 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 using admob;
-using UnityEngine.EventSystems;
-using UnityEngine.Events;
 
 public class Scr_Rate : MonoBehaviour {
 	

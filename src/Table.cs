@@ -11,7 +11,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Photon.Pun;
 using Photon.Realtime;
-using Cinemachine;
 
 
 public class Table : MonoBehaviour {

@@ -6,8 +6,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
-using UnityEngine.Networking;
 using Photon.Pun;
 using Photon.Realtime;
 
