@@ -18,7 +18,11 @@ public class UltimateJoystick : MonoBehaviour
         horizontal = h;
         vertical = v;
     }
-    public void Release() { Hold(0, 0); held = false; }
+    public void Release()
+    {
+        held = false;
+        horizontal = vertical = 0;
+    }
 
     static UltimateJoystick Find(string name) { return FindObjectsOfType<UltimateJoystick>().FirstOrDefault(c => c.joystickName == name); }
 
@@ -31,11 +35,11 @@ public class UltimateJoystick : MonoBehaviour
     public static float GetHorizontalAxis(string joystickName)
     {
         UltimateJoystick stick = Find(joystickName);
-        return stick != null && stick.held ? stick.horizontal : 0;
+        return stick != null ? stick.horizontal : 0;
     }
     public static float GetVerticalAxis(string joystickName)
     {
         UltimateJoystick stick = Find(joystickName);
-        return stick != null && stick.held ? stick.vertical : 0;
+        return stick != null ? stick.vertical : 0;
     }
 }
