@@ -104,7 +104,7 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
     float is_dead = 0;
     void target_kill()
     {
-        if (photonView)
+        if (photonView.IsMine)
             if (!anim.GetBool("_dead"))
             {
                 if (team == "V" || team == "W")

@@ -68,7 +68,7 @@ public class Connect_Game : MonoBehaviourPunCallbacks
         {
             if (PhotonNetwork.IsMasterClient)
             {
-                if (PhotonNetwork.CountOfPlayersInRooms > 1)
+                if (PhotonNetwork.CurrentRoom.PlayerCount > 1)
                 {
                     // Passes the master role to the next player before this client leaves.
                     PhotonNetwork.SetMasterClient(PhotonNetwork.LocalPlayer.GetNext());

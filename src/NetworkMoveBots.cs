@@ -1,6 +1,7 @@
 using Photon.Pun;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -110,14 +111,14 @@ public class NetworkMoveBots : MonoBehaviourPunCallbacks, IPunObservable
             for (int i = 0; i < bots.Count; i++)
             {
                 string a = string.Empty;
-                a = bots[i].position.x.ToString("f1").Substring(bots[i].position.x.ToString("f1").Length - 3, 3);
-                a = bots[i].position.x.ToString("f1").Replace(a, dic[a]);
+                a = bots[i].position.x.ToString("f1", CultureInfo.InvariantCulture).Substring(bots[i].position.x.ToString("f1", CultureInfo.InvariantCulture).Length - 3, 3);
+                a = bots[i].position.x.ToString("f1", CultureInfo.InvariantCulture).Replace(a, dic[a]);
                 string b = string.Empty;
-                b = bots[i].position.y.ToString("f1").Substring(bots[i].position.y.ToString("f1").Length - 3, 3);
-                b = bots[i].position.y.ToString("f1").Replace(b, dic[b]);
+                b = bots[i].position.y.ToString("f1", CultureInfo.InvariantCulture).Substring(bots[i].position.y.ToString("f1", CultureInfo.InvariantCulture).Length - 3, 3);
+                b = bots[i].position.y.ToString("f1", CultureInfo.InvariantCulture).Replace(b, dic[b]);
                 string c = string.Empty;
-                c = bots[i].position.z.ToString("f1").Substring(bots[i].position.z.ToString("f1").Length - 3, 3);
-                c = bots[i].position.z.ToString("f1").Replace(c, dic[c]);
+                c = bots[i].position.z.ToString("f1", CultureInfo.InvariantCulture).Substring(bots[i].position.z.ToString("f1", CultureInfo.InvariantCulture).Length - 3, 3);
+                c = bots[i].position.z.ToString("f1", CultureInfo.InvariantCulture).Replace(c, dic[c]);
 
                 string sdfsdf = a + b + c;
                 //write
@@ -129,7 +130,7 @@ public class NetworkMoveBots : MonoBehaviourPunCallbacks, IPunObservable
             stream.Serialize(ref posIntroduce);
 
         }
-        else
+        else if (!stream.IsWriting)
         {
 
             //Get $posIntroduce from mast recive
@@ -157,7 +158,7 @@ public class NetworkMoveBots : MonoBehaviourPunCallbacks, IPunObservable
             //get float from list, sort to new pos
             for (int i = 0; i < bots.Count && floats.Count == bots.Count * 3; i++)
             {
-                new_pos[i] = new Vector3(float.Parse(floats[i * 3]), float.Parse(floats[i * 3 + 1]), float.Parse(floats[i * 3 + 2]));
+                new_pos[i] = new Vector3(float.Parse(floats[i * 3], CultureInfo.InvariantCulture), float.Parse(floats[i * 3 + 1], CultureInfo.InvariantCulture), float.Parse(floats[i * 3 + 2], CultureInfo.InvariantCulture));
             }
         }
     }

@@ -159,7 +159,7 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
             }
         }
 
-        if (PhotonNetwork.InRoom && PhotonNetwork.IsMasterClient && PhotonNetwork.GetPing() > 500 && PhotonNetwork.CountOfPlayersInRooms > 1)
+        if (PhotonNetwork.InRoom && PhotonNetwork.IsMasterClient && PhotonNetwork.GetPing() > 500 && PhotonNetwork.CurrentRoom.PlayerCount > 1)
         {
             PhotonNetwork.SetMasterClient(PhotonNetwork.LocalPlayer.GetNext());
         }
@@ -516,7 +516,7 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
                 {
                     //chekc target
 
-                    if (hit2d[a].collider.transform.tag == "Player" || hit2d[a].collider.transform.tag == "AI")
+                    if ((hit2d[a].collider.transform.tag == "Player" || hit2d[a].collider.transform.tag == "AI") && hit2d[a].collider.gameObject != gameObject)
                     {
                         //ลบ
                         if(follow_kill != null)
@@ -529,7 +529,11 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
                             {
                                 follow_kill.GetComponent<Player_Move>().obj_lock.active = false;
                             }
-                            follow_kill = null;
+                            // Only the target from before this touch is dropped; one picked in this touch is kept.
+                            if (maxfloat == 1000)
+                            {
+                                follow_kill = null;
+                            }
                         }
                         //ลบ
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Photon.Pun;
 using Photon.Realtime;
@@ -54,6 +55,19 @@ public class BotTests : Play
     }
 
     [Fact]
+    public void OnlyTheBotsOwnerHunts()
+    {
+        Enter(online: true);
+        AI_Move hunter = Bot("V", new Vector3(20, 10, 0));
+        AI_Move prey = Bot("B", new Vector3(21, 10, 0));
+        hunter.vac3Target = hunter.transform.position;
+        PhotonNetwork.SetMasterClient(PhotonCloud.AddPlayer("Eve"));
+        Run("frames 49");
+        Assert.False(prey.anim.GetBool("_dead"));
+        Assert.Equal(0, hunter.score);
+    }
+
+    [Fact]
     public void AKilledMonsterBotIsLoggedAndRespawnsOnlyOnTheNavmesh()
     {
         Player_Move player = Enter();
@@ -81,6 +95,8 @@ public class BotTests : Play
             bots[i].transform.position = spots[i];
         }
         NetworkMoveBots master = NetworkMoveBots.In;
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         var sent = new PhotonStream(true, null);
         master.OnPhotonSerializeView(sent, new PhotonMessageInfo());
         Assert.True((bool)sent.ToArray()[0]);
@@ -90,6 +106,7 @@ public class BotTests : Play
         client.new_pos.AddRange(master.new_pos);
         client.OnPhotonSerializeView(new PhotonStream(false, sent.ToArray()), new PhotonMessageInfo());
         Assert.Equal(spots, client.new_pos);
+        CultureInfo.CurrentCulture = culture;
 
         PhotonNetwork.SetMasterClient(PhotonCloud.AddPlayer("Eve"));
         bots[0].transform.position = spots[0] + new Vector3(6, 0, 0);

@@ -37,6 +37,16 @@ public class PlayerTests : Play
         bot.transform.position = player.transform.position + new Vector3(3, 0, 0);
         Run("frames 1");
         Assert.Equal(1, UI_Player.In.m_eat2.color.a);
+
+        // The nearest character in the touched box wins, whatever comes after it; never oneself.
+        AI_Move farther = Bot("B", bot.transform.position + new Vector3(1.5f, 0, 0));
+        Touch(bot);
+        Assert.Equal(bot.transform, player.follow_kill);
+        Assert.False(farther.obj_lock.active);
+        bot.transform.position = player.transform.position + new Vector3(2, 0, 0);
+        Touch(player);
+        Assert.Equal(bot.transform, player.follow_kill);
+        Assert.False(player.obj_lock.active);
     }
 
     [Theory]

@@ -10,13 +10,15 @@ using Photon.Pun;
 
 namespace Photon.Realtime
 {
-    class Room
+    public class Room
     {
-        public string name;
-        public int maxPlayers;
-        public readonly List<Player> players = new List<Player>();
-        public Player master;
-        public int lastActor;
+        internal string name;
+        internal int maxPlayers;
+        internal readonly List<Player> players = new List<Player>();
+        internal Player master;
+        internal int lastActor;
+
+        public byte PlayerCount { get { return (byte)players.Count; } }
     }
 
     public static class PhotonCloud

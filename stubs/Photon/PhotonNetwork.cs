@@ -72,7 +72,7 @@ namespace Photon.Pun
         public static string NickName { get { return LocalPlayer.NickName; } set { LocalPlayer.NickName = value; } }
         public static bool InRoom { get { return room != null; } }
         public static bool IsMasterClient { get { return offlineMode || (room != null && room.master == LocalPlayer); } }
-        public static int CountOfPlayersInRooms { get { return PhotonCloud.rooms.Sum(r => r.players.Count); } }
+        public static Room CurrentRoom { get { return room; } }
 
         /// <summary>An answer comes one frame after its request.</summary>
         public static int GetPing() { return (int)(Time.deltaTime * 1000); }
