@@ -21,8 +21,8 @@ public class NetworkMoveBots : MonoBehaviourPunCallbacks, IPunObservable
     List<string> floats = new List<string>();
 
     //min pos
-    private Dictionary<string, string> dic = new Dictionary<string, string>();
-    private Dictionary<string, string> dic2 = new Dictionary<string, string>();
+    private Dictionary<string, string> dic_pack = new Dictionary<string, string>();
+    private Dictionary<string, string> dic_unpack = new Dictionary<string, string>();
 
     string data_temp = string.Empty;
     public int maxzom;
@@ -61,7 +61,7 @@ public class NetworkMoveBots : MonoBehaviourPunCallbacks, IPunObservable
         {
             for (int j = 0; j <= 9; j++)
             {
-                dic.Add(i + "." + j, r[i * 10 + j].ToString());
+                dic_pack.Add(i + "." + j, r[i * 10 + j].ToString());
             }
         }
 
@@ -69,7 +69,7 @@ public class NetworkMoveBots : MonoBehaviourPunCallbacks, IPunObservable
         {
             for (int j = 0; j <= 9; j++)
             {
-                dic2.Add(r[i * 10 + j].ToString(), i + "." + j);
+                dic_unpack.Add(r[i * 10 + j].ToString(), i + "." + j);
             }
         }
     }
@@ -110,19 +110,15 @@ public class NetworkMoveBots : MonoBehaviourPunCallbacks, IPunObservable
             //loop all
             for (int i = 0; i < bots.Count; i++)
             {
-                string a = string.Empty;
-                a = bots[i].position.x.ToString("f1", CultureInfo.InvariantCulture).Substring(bots[i].position.x.ToString("f1", CultureInfo.InvariantCulture).Length - 3, 3);
-                a = bots[i].position.x.ToString("f1", CultureInfo.InvariantCulture).Replace(a, dic[a]);
-                string b = string.Empty;
-                b = bots[i].position.y.ToString("f1", CultureInfo.InvariantCulture).Substring(bots[i].position.y.ToString("f1", CultureInfo.InvariantCulture).Length - 3, 3);
-                b = bots[i].position.y.ToString("f1", CultureInfo.InvariantCulture).Replace(b, dic[b]);
-                string c = string.Empty;
-                c = bots[i].position.z.ToString("f1", CultureInfo.InvariantCulture).Substring(bots[i].position.z.ToString("f1", CultureInfo.InvariantCulture).Length - 3, 3);
-                c = bots[i].position.z.ToString("f1", CultureInfo.InvariantCulture).Replace(c, dic[c]);
+                string a = bots[i].position.x.ToString("f1", CultureInfo.InvariantCulture).Substring(bots[i].position.x.ToString("f1", CultureInfo.InvariantCulture).Length - 3, 3);
+                a = bots[i].position.x.ToString("f1", CultureInfo.InvariantCulture).Replace(a, dic_pack[a]);
+                string b = bots[i].position.y.ToString("f1", CultureInfo.InvariantCulture).Substring(bots[i].position.y.ToString("f1", CultureInfo.InvariantCulture).Length - 3, 3);
+                b = bots[i].position.y.ToString("f1", CultureInfo.InvariantCulture).Replace(b, dic_pack[b]);
+                string c = bots[i].position.z.ToString("f1", CultureInfo.InvariantCulture).Substring(bots[i].position.z.ToString("f1", CultureInfo.InvariantCulture).Length - 3, 3);
+                c = bots[i].position.z.ToString("f1", CultureInfo.InvariantCulture).Replace(c, dic_pack[c]);
 
-                string sdfsdf = a + b + c;
                 //write
-                posIntroduce = posIntroduce.Insert(posIntroduce.Length, sdfsdf);
+                posIntroduce = posIntroduce.Insert(posIntroduce.Length, a + b + c);
 
             }
 
@@ -142,9 +138,9 @@ public class NetworkMoveBots : MonoBehaviourPunCallbacks, IPunObservable
 
             for (int i = 0; i < latestCorrectPos.Length; i++)
             {
-                if (dic2.ContainsKey(latestCorrectPos[i].ToString()))
+                if (dic_unpack.ContainsKey(latestCorrectPos[i].ToString()))
                 {
-                    latestCorrectPos = latestCorrectPos.Insert(i, dic2[latestCorrectPos[i].ToString()]);
+                    latestCorrectPos = latestCorrectPos.Insert(i, dic_unpack[latestCorrectPos[i].ToString()]);
                     latestCorrectPos = latestCorrectPos.Remove(i + 3, 1);
                     i += 2;
                 }
