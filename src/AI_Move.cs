@@ -54,7 +54,7 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
     public SpriteRenderer s_hat, s_head, s_body, s_hand;
     public UnityEngine.Rendering.SortingGroup sortingG;
     public Animator anim;
-    Transform tan;
+    Transform tr;
     public Vector3 vac3Target_warp;
     public Vector3 vac3Target;
     [SerializeField] float mspeed = 3;
@@ -76,9 +76,9 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
 
         // The data must hold the nickname at index 0 and a boxed int skin index at index 1,
         // otherwise the cast fails.
-        object[] _dd = photonView.InstantiationData;
-        nickname = _dd[0].ToString();
-        int_hero_defaul = (int)_dd[1];
+        object[] data = photonView.InstantiationData;
+        nickname = data[0].ToString();
+        int_hero_defaul = (int)data[1];
         int_hero = int_hero_defaul;
     }
   
@@ -101,7 +101,7 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
     /// <summary>
     /// Seconds of death left before respawn; a_atk and a_eat set it to 5.
     /// </summary>
-    float is_dead = 0;
+    float time_dead = 0;
     void target_kill()
     {
         if (photonView.IsMine)
@@ -113,20 +113,20 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
                     bool stun_go = false;
 					// A zero-distance BoxCastAll returns every collider overlapping a 5×5 box
 					// centred on the bot.
-					RaycastHit2D[] ray_use_go = Physics2D.BoxCastAll(transform.position, new Vector2(5, 5), 0f, Vector2.zero);
-					for (int k = 0; k < ray_use_go.Length; k++)
+					RaycastHit2D[] hit2d = Physics2D.BoxCastAll(transform.position, new Vector2(5, 5), 0f, Vector2.zero);
+					for (int k = 0; k < hit2d.Length; k++)
                     {
                         // Dead characters and this bot itself are skipped. A target on another
                         // team with a negative int_hero wins at once and ends the scan. Otherwise
                         // follow_kill keeps the last living candidate seen.
-                        if (ray_use_go[k].collider.transform.tag == "Player" || ray_use_go[k].collider.transform.tag == "AI")
+                        if (hit2d[k].collider.transform.tag == "Player" || hit2d[k].collider.transform.tag == "AI")
                         {
-                            if (ray_use_go[k].collider.gameObject != gameObject)
+                            if (hit2d[k].collider.gameObject != gameObject)
                             {
-                                if (ray_use_go[k].collider.GetComponent<Animator>().GetBool("_dead")) { continue; }
-                                if (ray_use_go[k].collider.transform.tag == "AI")
+                                if (hit2d[k].collider.GetComponent<Animator>().GetBool("_dead")) { continue; }
+                                if (hit2d[k].collider.transform.tag == "AI")
                                 {
-                                    AI_Move _s = ray_use_go[k].collider.GetComponent<AI_Move>();
+                                    AI_Move _s = hit2d[k].collider.GetComponent<AI_Move>();
                                     if (_s.int_hero < 0 && _s.team != team)
                                     {
                                         follow_kill = _s.gameObject;
@@ -140,9 +140,9 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
                                     }
 
                                 }
-                                if (ray_use_go[k].collider.transform.tag == "Player")
+                                if (hit2d[k].collider.transform.tag == "Player")
                                 {
-                                    Player_Move _s = ray_use_go[k].collider.GetComponent<Player_Move>();
+                                    Player_Move _s = hit2d[k].collider.GetComponent<Player_Move>();
                                     if (_s.int_hero < 0 && _s.team != team)
                                     {
                                         follow_kill = _s.gameObject;
@@ -189,9 +189,9 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
             }
     }
     [PunRPC]
-    void setscore(int ss, PhotonMessageInfo info)
+    void setscore(int new_score, PhotonMessageInfo info)
     {
-        score = ss;
+        score = new_score;
     }
     void target()
     {
@@ -202,15 +202,15 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
             // see it at most one wander interval late.
             photonView.RPC("setscore", RpcTarget.All, score);
             bool_stop = false;
-            Transform _tr = UI_Player.In.obj_Node[Random.RandomRange(0, UI_Player.In.obj_Node.Length)].transform;
+            Transform node = UI_Player.In.obj_Node[Random.RandomRange(0, UI_Player.In.obj_Node.Length)].transform;
 
 
-            vac3Target = _tr.position;
+            vac3Target = node.position;
 
             // The offset lies within the node's CircleCollider2D radius, or within 1 unit if the
             // node has none. For example, with a radius of 2 the goal lands up to 2 units from the
             // node centre.
-            vac3Target += (Vector3)UnityEngine.Random.insideUnitCircle * (_tr.GetComponent<CircleCollider2D>() == null ? 1f : _tr.GetComponent<CircleCollider2D>().radius);
+            vac3Target += (Vector3)UnityEngine.Random.insideUnitCircle * (node.GetComponent<CircleCollider2D>() == null ? 1f : node.GetComponent<CircleCollider2D>().radius);
 
 
             nav2D.destination = vac3Target;
@@ -218,27 +218,27 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
     }
     void ai_kill()
     {
-        string _stg = string.Empty;
+        string team_at = string.Empty;
         if (follow_kill.transform.tag == "AI")
         {
-            _stg = follow_kill.GetComponent<AI_Move>().team;
+            team_at = follow_kill.GetComponent<AI_Move>().team;
         }
         if (follow_kill.transform.tag == "Player")
         {
-            _stg = follow_kill.GetComponent<Player_Move>().team;
+            team_at = follow_kill.GetComponent<Player_Move>().team;
         }
         // A human, or a bot on another team, is attacked and the score rises whenever the target's
         // team differs. For example, a "V" bot that meets a "B" human sends a_atk and scores 1.
         // Meeting another "V" stuns both of them instead.
-        if (_stg == "B" ||(_stg != "B" && _stg != team)  )
+        if (team_at == "B" ||(team_at != "B" && team_at != team)  )
         {
             follow_kill.GetComponent<PhotonView>().RPC("a_atk", RpcTarget.AllViaServer, photonView.ViewID);
-            if (_stg != team)
+            if (team_at != team)
             {
                 score++;
             }
         }
-        else if (_stg == team)
+        else if (team_at == team)
         {
             follow_kill.GetComponent<PhotonView>().RPC("a_stun", RpcTarget.AllViaServer);
             photonView.RPC("a_stun", RpcTarget.AllViaServer);
@@ -246,28 +246,28 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
     }
     void ai_eat()
     {
-        string _stg = string.Empty;
+        string team_at = string.Empty;
         if (follow_kill.transform.tag == "AI")
         {
-            _stg = follow_kill.GetComponent<AI_Move>().team;
+            team_at = follow_kill.GetComponent<AI_Move>().team;
         }
         if (follow_kill.transform.tag == "Player")
         {
-            _stg = follow_kill.GetComponent<Player_Move>().team;
+            team_at = follow_kill.GetComponent<Player_Move>().team;
         }
         // Eating a human restores this bot's own human skin and refills _eat. Trying to eat a
         // teammate stuns the teammate. Trying to eat the other monster team stuns this bot.
-        if (_stg == "B")
+        if (team_at == "B")
         {
             follow_kill.GetComponent<PhotonView>().RPC("a_eat", RpcTarget.AllViaServer);
             int_hero = int_hero_defaul;
             _eat = _eatmax;
         }
-        else if (_stg == team)
+        else if (team_at == team)
         {
             follow_kill.GetComponent<PhotonView>().RPC("a_stun", RpcTarget.AllViaServer);
         }
-        else if (_stg != team)
+        else if (team_at != team)
         {
             photonView.RPC("a_stun", RpcTarget.AllViaServer);
         }
@@ -277,7 +277,7 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
         nav2D = GetComponent<NavMeshAgent2D>();
         anim = this.GetComponent<Animator>();
         sortingG = GetComponent<UnityEngine.Rendering.SortingGroup>();
-        tan = transform;
+        tr = transform;
         // The int overload gives a wander interval of 10 to 24 seconds, fixed once per bot.
         InvokeRepeating("target", 1.0f, Random.RandomRange(10, 25));
         InvokeRepeating("target_kill", 1.0f, 10);
@@ -288,30 +288,30 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
             // The team comes from how many objects tagged "AI" exist when this owner starts. With
             // 5 or 9 the bot becomes "W"; with 6 or 8 it becomes "V". In offline mode, 10 or 11
             // also give "W" and 13 or 14 give "V"; any other count stays "B".
-            int _int = GameObject.FindGameObjectsWithTag("AI").Length;
-            if (_int == 6)
+            int ai_count = GameObject.FindGameObjectsWithTag("AI").Length;
+            if (ai_count == 6)
             {
                 team = "V";
             }
-            if (_int == 5)
+            if (ai_count == 5)
             {
                 team = "W";
             }
-            if (_int == 8)
+            if (ai_count == 8)
             {
                 team = "V";
             }
-            if (_int == 9)
+            if (ai_count == 9)
             {
                 team = "W";
             }
             if (PhotonNetwork.OfflineMode)
             {
-                if (_int == 10 || _int == 11)
+                if (ai_count == 10 || ai_count == 11)
                 {
                     team = "W";
                 }
-                if (_int == 13 || _int == 14)
+                if (ai_count == 13 || ai_count == 14)
                 {
                     team = "V";
                 }
@@ -319,15 +319,15 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
         }
        
     }
-    float xx;
+    float last_x;
 
     void Update()
     {
         if (anim.GetBool("_dead"))
         {
-            if (is_dead > 0)
+            if (time_dead > 0)
             {
-                is_dead -= Time.deltaTime;
+                time_dead -= Time.deltaTime;
             }
             else
             {
@@ -339,11 +339,11 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
                     // no dead_begin is sent.
                     for (int i = 0; i < 100; i++)
                     {
-                        Vector3 _new = new Vector3(Random.RandomRange(-45, 45), Random.RandomRange(-25, 25), 0);
-                        nav2D.Warp(_new);
+                        Vector3 pos = new Vector3(Random.RandomRange(-45, 45), Random.RandomRange(-25, 25), 0);
+                        nav2D.Warp(pos);
                         if (nav2D.isOnNavMesh)
                         {
-                            photonView.RPC("dead_begin", RpcTarget.AllViaServer, _new);
+                            photonView.RPC("dead_begin", RpcTarget.AllViaServer, pos);
                             break;
                         }
                     }
@@ -353,7 +353,7 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
         }
         // Lower characters are drawn in front. The cast truncates toward zero, so y = 3.7 gives
         // order -3 and y = -2.2 gives order 2.
-        sortingG.sortingOrder = -(int)tan.position.y;
+        sortingG.sortingOrder = -(int)tr.position.y;
 
         // This runs on every client, so skins also change when int_hero arrives through
         // serialization.
@@ -393,9 +393,9 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
         if (!bool_stop)
         {
 
-            // xx is the x position recorded in FixedUpdate. Only horizontal movement switches on
+            // last_x is the x position recorded in FixedUpdate. Only horizontal movement switches on
             // the walk animation, so purely vertical movement shows as idle.
-            if (xx != tan.position.x)
+            if (last_x != tr.position.x)
             {
                 anim.SetFloat("_speed", 1);
 
@@ -413,10 +413,10 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
     }
     private void FixedUpdate()
     {
-        sortingG.sortingOrder = -(int)tan.position.y;
-        if (xx != tan.position.x)
+        sortingG.sortingOrder = -(int)tr.position.y;
+        if (last_x != tr.position.x)
         {
-            if (xx > tan.position.x)
+            if (last_x > tr.position.x)
             {
                 // Facing is taken only from the change in x, mirroring the sprite when the bot
                 // moves left.
@@ -426,12 +426,12 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
             {
                 transform.localScale = new Vector3(1, 1, 1);
             }
-            xx = tan.position.x;
+            last_x = tr.position.x;
         }
     }
 
     [PunRPC]
-    void a_atk(int idd, PhotonMessageInfo info)
+    void a_atk(int id_atk, PhotonMessageInfo info)
     {
         // Runs on every client. The victim is marked dead for a 5 s respawn countdown, stunned for
         // 10 s and shown with the monster or empty look through int_hero -1.
@@ -441,22 +441,22 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
         _Vfx.transform.SetParent(transform, true);
         Object.Destroy(_Vfx.gameObject, 5);
         int_hero = -1;
-        is_dead = 5;
+        time_dead = 5;
         GameObject _Sfx = Instantiate(Resources.Load("Sound/S_killSwod"), transform.position, Quaternion.identity) as GameObject;
         Object.Destroy(_Sfx, 5f);
 
-        // idd is the attacker's view ID. If the attacker no longer exists, no kill log is shown.
-        if (PhotonView.Find(idd) != null)
+        // id_atk is the attacker's view ID. If the attacker no longer exists, no kill log is shown.
+        if (PhotonView.Find(id_atk) != null)
         {
-            GameObject _obj = PhotonView.Find(idd).gameObject;
-            string _s = string.Empty;
-            if (_obj.transform.tag == "AI")
+            GameObject obj_atk = PhotonView.Find(id_atk).gameObject;
+            string nick_atk = string.Empty;
+            if (obj_atk.transform.tag == "AI")
             {
-                _s = _obj.GetComponent<AI_Move>().nickname;
+                nick_atk = obj_atk.GetComponent<AI_Move>().nickname;
             }
-            if (_obj.transform.tag == "Player")
+            if (obj_atk.transform.tag == "Player")
             {
-                _s = _obj.GetComponent<Player_Move>().nickname;
+                nick_atk = obj_atk.GetComponent<Player_Move>().nickname;
             }
 
 
@@ -466,7 +466,7 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
             {
                 GameObject _LogLive = Instantiate(Resources.Load("Log_kill"), Vector3.zero, Quaternion.identity) as GameObject;
                 _LogLive.transform.SetParent(UI_Player.In.panel_log.transform, false);
-                _LogLive.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = _s;
+                _LogLive.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = nick_atk;
                 _LogLive.transform.GetChild(2).GetComponent<UnityEngine.UI.Text>().text = nickname;
                 Object.Destroy(_LogLive.gameObject, 4);
                 
@@ -482,7 +482,7 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
         _Vfx.transform.SetParent(transform, true);
         Object.Destroy(_Vfx.gameObject, 5);
         int_hero = -1;
-        is_dead = 5;
+        time_dead = 5;
         GameObject _Sfx = Instantiate(Resources.Load("Sound/S_killSwod"), transform.position, Quaternion.identity) as GameObject;
         Object.Destroy(_Sfx, 5f);
     }
@@ -510,7 +510,7 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
         }
     }
     [PunRPC]
-    void dead_begin(Vector3 arg0)
+    void dead_begin(Vector3 pos)
     {
         // The position warp runs on all clients, but score and skin are reset only by the owner,
         // whose values then spread through serialization.
@@ -520,7 +520,7 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
             int_hero = int_hero_defaul;
         }
         anim.SetBool("_dead", false);
-        nav2D.Warp(arg0);
+        nav2D.Warp(pos);
     }
     public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
@@ -541,11 +541,11 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
             stream.Serialize(ref vac3Target);
         }
     }
-    public void setHeroHuman(int arg0)
+    public void setHeroHuman(int index)
     {
         // -1 on a "V" or "W" bot shows monster sprite set 0. -1 on a "B" bot changes nothing. Any
         // index of 0 or more loads that human sprite set, and other negative values are ignored.
-        if (arg0 == -1 && team != "B")
+        if (index == -1 && team != "B")
         {
             if (team == "V")
             {
@@ -562,27 +562,27 @@ public class AI_Move : MonoBehaviourPun, IPunObservable, IPunInstantiateMagicCal
         }
         else
         {
-            if (arg0 > -1)
+            if (index > -1)
             {
-                s_hat.sprite = D3Scr_GameData.In.spr_human[arg0].spr_hat;
-                s_head.sprite = D3Scr_GameData.In.spr_human[arg0].spr_head;
-                s_body.sprite = D3Scr_GameData.In.spr_human[arg0].spr_body;
-                s_hand.sprite = D3Scr_GameData.In.spr_human[arg0].spr_hand;
+                s_hat.sprite = D3Scr_GameData.In.spr_human[index].spr_hat;
+                s_head.sprite = D3Scr_GameData.In.spr_human[index].spr_head;
+                s_body.sprite = D3Scr_GameData.In.spr_human[index].spr_body;
+                s_hand.sprite = D3Scr_GameData.In.spr_human[index].spr_hand;
             }
         }
     }
-    public void setHeroVam(int arg0)
+    public void setHeroVam(int index)
     {
-        s_hat.sprite = D3Scr_GameData.In.spr_vam[arg0].spr_hat;
-        s_head.sprite = D3Scr_GameData.In.spr_vam[arg0].spr_head;
-        s_body.sprite = D3Scr_GameData.In.spr_vam[arg0].spr_body;
-        s_hand.sprite = D3Scr_GameData.In.spr_vam[arg0].spr_hand;
+        s_hat.sprite = D3Scr_GameData.In.spr_vam[index].spr_hat;
+        s_head.sprite = D3Scr_GameData.In.spr_vam[index].spr_head;
+        s_body.sprite = D3Scr_GameData.In.spr_vam[index].spr_body;
+        s_hand.sprite = D3Scr_GameData.In.spr_vam[index].spr_hand;
     }
-    public void setHeroWolf(int arg0)
+    public void setHeroWolf(int index)
     {
-        s_hat.sprite = D3Scr_GameData.In.spr_wolf[arg0].spr_hat;
-        s_head.sprite = D3Scr_GameData.In.spr_wolf[arg0].spr_head;
-        s_body.sprite = D3Scr_GameData.In.spr_wolf[arg0].spr_body;
-        s_hand.sprite = D3Scr_GameData.In.spr_wolf[arg0].spr_hand;
+        s_hat.sprite = D3Scr_GameData.In.spr_wolf[index].spr_hat;
+        s_head.sprite = D3Scr_GameData.In.spr_wolf[index].spr_head;
+        s_body.sprite = D3Scr_GameData.In.spr_wolf[index].spr_body;
+        s_hand.sprite = D3Scr_GameData.In.spr_wolf[index].spr_hand;
     }
 }

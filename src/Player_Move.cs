@@ -181,9 +181,9 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
             _eat = 0;
         }
     }
-    public void setHeroHuman(int arg0)
+    public void setHeroHuman(int index)
     {
-        if (arg0 == -1 && team != "B")
+        if (index == -1 && team != "B")
         {
             if (team == "V")
             {
@@ -198,27 +198,27 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
 
             }
         }
-        else if (arg0 > -1 && arg0 < D3Scr_GameData.In.spr_human.Count)
+        else if (index > -1 && index < D3Scr_GameData.In.spr_human.Count)
         {
-            s_hat.sprite = D3Scr_GameData.In.spr_human[arg0].spr_hat;
-            s_head.sprite = D3Scr_GameData.In.spr_human[arg0].spr_head;
-            s_body.sprite = D3Scr_GameData.In.spr_human[arg0].spr_body;
-            s_hand.sprite = D3Scr_GameData.In.spr_human[arg0].spr_hand;
+            s_hat.sprite = D3Scr_GameData.In.spr_human[index].spr_hat;
+            s_head.sprite = D3Scr_GameData.In.spr_human[index].spr_head;
+            s_body.sprite = D3Scr_GameData.In.spr_human[index].spr_body;
+            s_hand.sprite = D3Scr_GameData.In.spr_human[index].spr_hand;
         }
     }
-    public void setHeroVam(int arg0)
+    public void setHeroVam(int index)
     {
-        s_hat.sprite = D3Scr_GameData.In.spr_vam[arg0].spr_hat;
-        s_head.sprite = D3Scr_GameData.In.spr_vam[arg0].spr_head;
-        s_body.sprite = D3Scr_GameData.In.spr_vam[arg0].spr_body;
-        s_hand.sprite = D3Scr_GameData.In.spr_vam[arg0].spr_hand;
+        s_hat.sprite = D3Scr_GameData.In.spr_vam[index].spr_hat;
+        s_head.sprite = D3Scr_GameData.In.spr_vam[index].spr_head;
+        s_body.sprite = D3Scr_GameData.In.spr_vam[index].spr_body;
+        s_hand.sprite = D3Scr_GameData.In.spr_vam[index].spr_hand;
     }
-    public void setHeroWolf(int arg0)
+    public void setHeroWolf(int index)
     {
-        s_hat.sprite = D3Scr_GameData.In.spr_wolf[arg0].spr_hat;
-        s_head.sprite = D3Scr_GameData.In.spr_wolf[arg0].spr_head;
-        s_body.sprite = D3Scr_GameData.In.spr_wolf[arg0].spr_body;
-        s_hand.sprite = D3Scr_GameData.In.spr_wolf[arg0].spr_hand;
+        s_hat.sprite = D3Scr_GameData.In.spr_wolf[index].spr_hat;
+        s_head.sprite = D3Scr_GameData.In.spr_wolf[index].spr_head;
+        s_body.sprite = D3Scr_GameData.In.spr_wolf[index].spr_body;
+        s_hand.sprite = D3Scr_GameData.In.spr_wolf[index].spr_hand;
     }
 
     private void lock_kill()
