@@ -12,8 +12,8 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
     public string nickname;
     public int score;
   
-    private Transform tan;
-    private float xx;
+    private Transform tr;
+    private float last_x;
 
     public float _eat;
     public float _eatmax;
@@ -44,7 +44,7 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
     public Transform hero_tag;
     public Transform follow_kill;
     private Vector3 velocity = Vector3.zero;
-    private void setManNever()
+    private void setMaster()
     {
         if (!PhotonNetwork.IsMasterClient)
         {
@@ -59,7 +59,7 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
 
         anim = GetComponent<Animator>();
         sortingG = GetComponent<SortingGroup>();
-        tan = transform;
+        tr = transform;
         int_hero_temp = -1;
 
         if (photonView.IsMine)
@@ -246,7 +246,7 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
         }
     }
     [PunRPC]
-    void a_atk(int idd, PhotonMessageInfo info)
+    void a_atk(int id_atk, PhotonMessageInfo info)
     {
         anim.SetBool("_dead", true);
         Time_Stun = 10f;
@@ -261,14 +261,14 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
 
         if (photonView.IsMine)
         {
-            Destroy((GameObject)Instantiate(Resources.Load("Sound/S_Haha"), transform.position, Quaternion.identity), 8);
+            Destroy(Instantiate(Resources.Load("Sound/S_Haha"), transform.position, Quaternion.identity), 8);
         }
       
 
-        if (PhotonView.Find(idd) != null)
+        if (PhotonView.Find(id_atk) != null)
         {
             
-            GameObject obj_atk = PhotonView.Find(idd).gameObject;
+            GameObject obj_atk = PhotonView.Find(id_atk).gameObject;
             string nick_atk = string.Empty;
          
             if (obj_atk.transform.tag == "AI")
@@ -315,7 +315,7 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
 
         if (photonView.IsMine)
         {
-            Destroy((GameObject)Instantiate(Resources.Load("Sound/S_SCREAM"), transform.position, Quaternion.identity), 8);
+            Destroy(Instantiate(Resources.Load("Sound/S_SCREAM"), transform.position, Quaternion.identity), 8);
         }
 
     }
@@ -332,13 +332,13 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
         {
             _eat = 0;
             int_hero = -1;
-            Destroy((GameObject)Instantiate(Resources.Load("Sound/S_Stun"), transform.position, Quaternion.identity), 5);
+            Destroy(Instantiate(Resources.Load("Sound/S_Stun"), transform.position, Quaternion.identity), 5);
         }
     }
     // Update is called once per frame
     void Update()
     {
-        sortingG.sortingOrder = -(int)(tan.position.y);
+        sortingG.sortingOrder = -(int)(tr.position.y);
 
         if (int_hero != int_hero_temp)
         {
@@ -510,7 +510,7 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
                 Ray worldRay = Camera.main.ScreenPointToRay(touch.position);
                 RaycastHit2D[] hit2d = Physics2D.BoxCastAll(worldRay.origin, new Vector2(5, 5), 0, Vector2.zero);
            
-                float maxfloat = 1000;
+                float min_dis = 1000;
                 
                 for(int a = 0; a < hit2d.Length; a++)
                 {
@@ -530,7 +530,7 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
                                 follow_kill.GetComponent<Player_Move>().obj_lock.active = false;
                             }
                             // Only the target from before this touch is dropped; one picked in this touch is kept.
-                            if (maxfloat == 1000)
+                            if (min_dis == 1000)
                             {
                                 follow_kill = null;
                             }
@@ -543,18 +543,18 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
 
                         float dis = Vector2.Distance(worldRay.origin, hit2d[a].collider.transform.position);
 
-                        if (dis < maxfloat && hit2d[a].collider.GetComponent<AI_Move>() != null)
+                        if (dis < min_dis && hit2d[a].collider.GetComponent<AI_Move>() != null)
                         {
-                            maxfloat = dis;
+                            min_dis = dis;
                             follow_kill = hit2d[a].collider.transform;
 
                           
 
 
                         }
-                        if (dis < maxfloat && hit2d[a].collider.GetComponent<Player_Move>() != null)
+                        if (dis < min_dis && hit2d[a].collider.GetComponent<Player_Move>() != null)
                         {
-                            maxfloat = dis;
+                            min_dis = dis;
                             follow_kill = hit2d[a].collider.transform;
                         }
 
@@ -584,40 +584,39 @@ public class Player_Move : MonoBehaviourPun, IPunObservable
         ///////---Move---//////.
         if (anim.GetBool("_dead"))
             return;
-        Vector2 dd = Vector2.zero;
-        dd.x = Input.GetAxis("Horizontal");
-        dd.y = Input.GetAxis("Vertical");
+        Vector2 dir = Vector2.zero;
+        dir.x = Input.GetAxis("Horizontal");
+        dir.y = Input.GetAxis("Vertical");
 
         if (UltimateJoystick.GetJoystickState("Move"))
         {
-            dd.x = UltimateJoystick.GetHorizontalAxis("Move");
-            dd.y = UltimateJoystick.GetVerticalAxis("Move");
+            dir.x = UltimateJoystick.GetHorizontalAxis("Move");
+            dir.y = UltimateJoystick.GetVerticalAxis("Move");
         }
         //animation
-        anim.SetFloat("_speed", dd.magnitude);
-        if (dd.x > 0.1f)
+        anim.SetFloat("_speed", dir.magnitude);
+        if (dir.x > 0.1f)
         {
             this.transform.localScale = new Vector3(1, 1, 1);
         }
-        else if (dd.x < -0.1f)
+        else if (dir.x < -0.1f)
         {
             this.transform.localScale = new Vector3(-1, 1, 1);
         }
 
-        transform.position = Vector2.MoveTowards(transform.position, transform.position + (Vector3)dd, mspeed * Time.deltaTime);
+        transform.position = Vector2.MoveTowards(transform.position, transform.position + (Vector3)dir, mspeed * Time.deltaTime);
 
         transform.position = new Vector3(Mathf.Clamp(transform.position.x, -40, 40), Mathf.Clamp(transform.position.y, -30, 30), 0);
     }
     [PunRPC]
-    void setscore(int ss, PhotonMessageInfo info)
+    void setscore(int new_score, PhotonMessageInfo info)
     {
-        score = ss;
+        score = new_score;
     }
     public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
         if (stream.IsWriting)
         {
-            Vector3 pos = transform.localPosition;
             stream.Serialize(ref team);
             stream.Serialize(ref int_hero);
 
