@@ -29,11 +29,11 @@ public class Connect_Lobby : MonoBehaviourPunCallbacks, IInRoomCallbacks, IConne
 	/// <summary>
 	/// The string is stored as given, but any value other than "W" highlights the vampire image.
 	/// </summary>
-	public void select_team(string tt){
+	public void select_team(string team){
 
-		PlayerPrefs.SetString("team", tt);
+		PlayerPrefs.SetString("team", team);
 
-		if(tt == "W"){
+		if(team == "W"){
 			img_wolf.color = Color.yellow;
 			img_vam.color = Color.white;
 		}else{
@@ -42,10 +42,10 @@ public class Connect_Lobby : MonoBehaviourPunCallbacks, IInRoomCallbacks, IConne
 		}
 	}
 
-	public void setName(InputField arg0)
+	public void setName(InputField field)
 	{
 		
-			PlayerPrefs.SetString("name", arg0.text);
+			PlayerPrefs.SetString("name", field.text);
 		
 	}
 

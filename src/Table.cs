@@ -44,8 +44,8 @@ public class Table : MonoBehaviour {
 				}
 			}
 			//AI
-			GameObject[] obj_Player2 = GameObject.FindGameObjectsWithTag ("AI");
-			foreach (GameObject a in obj_Player2) {
+			GameObject[] obj_AI = GameObject.FindGameObjectsWithTag ("AI");
+			foreach (GameObject a in obj_AI) {
 				if (a.transform.GetComponent<AI_Move> () && a.transform.GetComponent<AI_Move> ().team != "B") {
 					int score = a.transform.GetComponent<AI_Move> ().score;
 					string info_player = ":" + a.transform.GetComponent<AI_Move> ().nickname;
